@@ -121,12 +121,11 @@ namespace UnityEngine {
 				if (!go.kept) Object.Destroy(go);
 			}
 			RemoveDestroyed();
+			GameObject[] kept = objects.ToArray();
 			activeScene = index;
 			levelFrame = frame;
 			scenes[index].build();
-			foreach (GameObject go in objects.ToArray()) {
-				if (go.kept) Send(go, "OnLevelWasLoaded", index);
-			}
+			foreach (GameObject go in kept) Send(go, "OnLevelWasLoaded", index);
 		}
 
 		internal static void RequestScene(int index) {
