@@ -21,22 +21,20 @@ public class BottomSpawn : MonoBehaviour {
 		// Each wave fires once, when the level clock passes its time (10, 40, 55, 75 and 90
 		// seconds); the flag keeps it from repeating.
 		if (timer > 1 * 10 && !firstMedWave) {
-			// Random.Range with ints excludes the upper bound, so with 7 columns picks land in 0
-			// to 5 and the last column is never used.
-			int pick = Random.Range(0, columns.Length - 1);
+			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 0);
 			firstMedWave = true;
 		}
 
 		if (timer > 4 * 10 && !firstBigWave) {
-			int pick = Random.Range(0, columns.Length - 1);
+			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 1);
 			firstBigWave = true;
 		}
 
 
 		if (timer > 5.5f * 10 && !secondMedWave) {
-			int pick = Random.Range(0, columns.Length - 1);
+			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 0);
 			secondMedWave = true;
 		}
@@ -44,14 +42,14 @@ public class BottomSpawn : MonoBehaviour {
 
 
 		if (timer > 7.5f * 10 && !thirdMedWave) {
-			int pick = Random.Range(0, columns.Length - 1);
+			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 0);
 			thirdMedWave = true;
 		}
 
 
 		if (timer > 9 * 10 && !secondBigWave) {
-			int pick = Random.Range(0, columns.Length - 1);
+			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 1);
 			secondBigWave = true;
 		}

@@ -18,6 +18,7 @@ public class LevelManager : MonoBehaviour
 		//Checks if the scene index is a playable level
 		if (myScene.buildIndex <= 2 && myScene.buildIndex >= 1){
 			missionNo = myScene.buildIndex;
+			ScoreKeeper.NewMission();
 
 		Debug.Log("Current Mission: #" + missionNo);
 		}

@@ -8,8 +8,8 @@ public class ScoreKeeper : MonoBehaviour {
 	public Text P1scorebox;
 	public Text P2scorebox;
 
-	public int missionKills;
-	public int missionSurvivors;
+	public static int missionKills;
+	public static int missionSurvivors;
 	int overallKills;
 	int overallSurvivors;
     ScoreDisplay P1scoreDisplay;
@@ -28,7 +28,7 @@ public class ScoreKeeper : MonoBehaviour {
         P2scorebox = P2scoreDisplay.GetComponent<Text>();
 	}
 
-    void NewMission(){
+    public static void NewMission(){
 
         missionKills = 0;
         missionSurvivors = 0;
@@ -70,11 +70,6 @@ public class ScoreKeeper : MonoBehaviour {
 
     //Used for a seperate canvas scene for the end of a mission
     public int MissionReport(){
-		// Fixed values overwrite the counted ones, so the report always returns 98 (54 of 55
-		// rounded).
-		missionKills = 54;
-		missionSurvivors = 1;
-
 		//prevents Infinity or NaN values
 		if (missionKills + missionSurvivors == 0){
 			missionSurvivors = 1;

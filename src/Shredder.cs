@@ -17,7 +17,7 @@ public class Shredder : MonoBehaviour {
     void OnTriggerExit(Collider col) {
         if (col.gameObject.tag == "EnemyPlane") {
             Debug.Log("One got away");
-            scoreKeeper.missionSurvivors++;
+            ScoreKeeper.missionSurvivors++;
        }
 		Destroy(col.gameObject);
 	}

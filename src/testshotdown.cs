@@ -72,7 +72,7 @@ public class testshotdown : MonoBehaviour {
 		if (health <= 0){
 
 			scoreKeeper.PointsForPlaneKill(points);
-			scoreKeeper.missionKills++;
+			ScoreKeeper.missionKills++;
 			Destroy (this.gameObject);
 		}
 
