@@ -28,9 +28,7 @@ namespace UnityEngine {
 			clone.transform.position = position;
 			foreach (Component c in original.components) {
 				if (c is Transform || !c) continue;
-				Component copy = (Component)c.MemberwiseClone();
-				if (copy is MonoBehaviour b) b.started = false;
-				clone.Attach(copy);
+				clone.Attach((Component)c.MemberwiseClone());
 			}
 			foreach (Component c in clone.components.ToArray()) {
 				if (c is MonoBehaviour b) Engine.Call(b, "Awake");
