@@ -52,7 +52,7 @@ namespace UnityEngine {
 
 		public static void Frame() {
 			List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-			foreach (GameObject go in objects.ToArray()) {
+			foreach (GameObject go in objects) {
 				if (go) scripts.AddRange(go.components.OfType<MonoBehaviour>());
 			}
 			foreach (MonoBehaviour b in scripts) {
@@ -78,7 +78,7 @@ namespace UnityEngine {
 
 		// Moves rigidbodies, then sends trigger messages for the spheres that start or stop overlapping.
 		static void Collide() {
-			foreach (GameObject go in objects.ToArray()) {
+			foreach (GameObject go in objects) {
 				Rigidbody body = go.GetComponent<Rigidbody>();
 				if (body) go.transform.position += body.velocity * Time.deltaTime;
 			}
@@ -88,8 +88,7 @@ namespace UnityEngine {
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
-					int low = Math.Min(a.gameObject.layer, b.gameObject.layer), high = Math.Max(a.gameObject.layer, b.gameObject.layer);
-					if (ignoredLayers.Contains((low, high))) continue;
+					if (ignoredLayers.Contains(LayerPair(a.gameObject.layer, b.gameObject.layer))) continue;
 					if ((a.transform.position - b.transform.position).magnitude > a.radius + b.radius) continue;
 					now.Add((a, b));
 					if (!touching.Contains((a, b))) entered.Add((a, b));
@@ -128,6 +127,9 @@ namespace UnityEngine {
 			foreach (GameObject go in kept) Send(go, "OnLevelWasLoaded", index);
 		}
 
+		// The key of a pair of layers in the collision matrix, whichever order they come in.
+		internal static (int, int) LayerPair(int a, int b) => (Math.Min(a, b), Math.Max(a, b));
+
 		internal static void RequestScene(int index) {
 			if (index < 0 || index >= scenes.Count) throw new ArgumentException("No scene " + index + " in the build");
 			pendingScene = index;
@@ -155,7 +157,7 @@ namespace UnityEngine {
 	public static class Physics {
 		// The layer collision matrix: colliders on these two layers never touch.
 		public static void IgnoreLayerCollision(int layer1, int layer2) {
-			Engine.ignoredLayers.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+			Engine.ignoredLayers.Add(Engine.LayerPair(layer1, layer2));
 		}
 	}
 

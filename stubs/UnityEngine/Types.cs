@@ -65,7 +65,8 @@ namespace UnityEngine {
 		public static Camera main {
 			get {
 				foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera")) {
-					if (go.GetComponent<Camera>()) return go.GetComponent<Camera>();
+					Camera camera = go.GetComponent<Camera>();
+					if (camera) return camera;
 				}
 				return null;
 			}
