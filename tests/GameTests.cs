@@ -11,10 +11,14 @@ using Xunit;
 public class GameTests {
 	static StringWriter log;
 
-	// Plays the example with these input lines; the engine stays as the input leaves it.
-	static string Play(string input) {
+	static void CaptureConsole() {
 		log = new StringWriter();
 		System.Console.SetOut(log);
+	}
+
+	// Plays the example with these input lines; the engine stays as the input leaves it.
+	static string Play(string input) {
+		CaptureConsole();
 		Program.Run(new StringReader(input));
 		return log.ToString();
 	}
@@ -352,8 +356,7 @@ public class GameTests {
 			bar.HealthStatus(health);
 			Assert.Equal(sprite, renderer.sprite.name);
 		}
-		log = new StringWriter();
-		System.Console.SetOut(log);
+		CaptureConsole();
 		bar.healthBar[4] = null;
 		bar.HealthStatus(349);
 		Assert.Equal("Bar 9", renderer.sprite.name);
