@@ -30,6 +30,11 @@ public class MusicPlayer : MonoBehaviour {
 	//to change music clips when a new level is loaded
 	void OnLevelWasLoaded(int level){
 		
+		//a copy that destroyed itself in Awake has no music to change
+		if (instance != this) {
+			return;
+		}
+
 		//main menu
 		if (level == 0 ) {
 			if (music.clip != null){
