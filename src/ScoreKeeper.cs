@@ -49,8 +49,11 @@ public class ScoreKeeper : MonoBehaviour {
 
     //Assigns points to team gun owner
     public void PointsForPlaneKill(int points) {
-        // Every kill is credited to player 1, whatever this object's tag is.
-        P1score += points;
+        // A keeper tagged Player2 credits player 2; any other credits player 1.
+        if (gameObject.tag != "Player2")
+        {
+            P1score += points;
+        }
         if (gameObject.tag == "Player1")
         {
             P1scorebox.text = "Score: " + P1score.ToString();
@@ -58,6 +61,7 @@ public class ScoreKeeper : MonoBehaviour {
 
         if (gameObject.tag == "Player2")
         {
+            P2score += points;
             P2scorebox.text = "Score: " + P2score.ToString();
         }
     }

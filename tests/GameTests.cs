@@ -116,6 +116,12 @@ public class GameTests {
 		Assert.Equal(35, ScoreKeeper.P1score);
 		Assert.Equal(1, ScoreKeeper.missionKills);
 		Assert.Contains("[P1 Score] P1 Score: 35", log.ToString());
+		// A keeper tagged Player2 credits player 2.
+		GameObject.Find("Player GUI").tag = "Player2";
+		FormationPlanes()[0].TakeAHit(2);
+		Frames(1);
+		Assert.Equal(35, ScoreKeeper.P2score);
+		Assert.Equal(35, ScoreKeeper.P1score);
 	}
 
 	[Fact]
@@ -234,6 +240,7 @@ public class GameTests {
 		Frames(1);
 		Assert.Contains("Firing on target", log.ToString());
 		Assert.Contains("[sound] Gunfire", log.ToString());
+		EnemyBehavior.fireSpeed = 0;
 
 		GameObject contact = new GameObject("Contact") { layer = 8 };
 		contact.AddComponent<Collider>();
