@@ -8,8 +8,7 @@ public class HealthBar : MonoBehaviour {
 	
 
 	/// <summary>
-	/// Health below 10% of playerHP matches no branch, so the previous index is kept; index 0 is
-	/// never chosen.
+	/// Health below 10% of playerHP shows index 0.
 	/// </summary>
 	public void HealthStatus (float health){
 
@@ -41,6 +40,9 @@ public class HealthBar : MonoBehaviour {
 		}
 		if (health < .2*playerHP && health >= .1*playerHP){
 			healthIndex = 9;
+		}
+		if (health < .1*playerHP){
+			healthIndex = 0;
 		}
 
 
