@@ -11,10 +11,11 @@ public class EnemyBehavior : MonoBehaviour {
 	public int enemyPlaneValue = 100;
 
 	/// <summary>
-	/// Static, so every enemy shares one value; each Start overwrites it and EnemySpawner raises it
-	/// per wave.
+	/// Static, so every enemy shares one value; EnemySpawner raises it per wave, on top of each
+	/// enemy's own firing speed.
 	/// </summary>
 	public static float fireSpeed;
+	float ownFireSpeed;
 
     // Use this for initialization
 	void Start () {
@@ -23,8 +24,8 @@ public class EnemyBehavior : MonoBehaviour {
         scoreKeeper = GameObject.Find("Player GUI").GetComponent<ScoreKeeper>();
 
 		//gives the enemy a semi-random firing speed
-		fireSpeed = Random.Range(0.1f,0.3f);
-		Debug.Log(fireSpeed);
+		ownFireSpeed = Random.Range(0.1f,0.3f);
+		Debug.Log(ownFireSpeed);
 
 	}
 
@@ -76,7 +77,7 @@ public class EnemyBehavior : MonoBehaviour {
 	void Update () {
 	
 		//calculates the probabilistic firing speed
-		float probability = Time.deltaTime * fireSpeed;
+		float probability = Time.deltaTime * (ownFireSpeed + fireSpeed);
 		Debug.Log(probability);
 
 		//Fires a bullet at a probabilistic rate
