@@ -20,20 +20,20 @@ public class BottomSpawn : MonoBehaviour {
 		timer = Time.timeSinceLevelLoad;
 		// Each wave fires once, when the level clock passes its time (10, 40, 55, 75 and 90
 		// seconds); the flag keeps it from repeating.
-		if (timer > 1 * 10 && !firstMedWave) {
+		if (timer > 10 && !firstMedWave) {
 			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 0);
 			firstMedWave = true;
 		}
 
-		if (timer > 4 * 10 && !firstBigWave) {
+		if (timer > 40 && !firstBigWave) {
 			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 1);
 			firstBigWave = true;
 		}
 
 
-		if (timer > 5.5f * 10 && !secondMedWave) {
+		if (timer > 55 && !secondMedWave) {
 			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 0);
 			secondMedWave = true;
@@ -41,14 +41,14 @@ public class BottomSpawn : MonoBehaviour {
 
 
 
-		if (timer > 7.5f * 10 && !thirdMedWave) {
+		if (timer > 75 && !thirdMedWave) {
 			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 0);
 			thirdMedWave = true;
 		}
 
 
-		if (timer > 9 * 10 && !secondBigWave) {
+		if (timer > 90 && !secondBigWave) {
 			int pick = Random.Range(0, columns.Length);
 			SpawnPlane(pick, 1);
 			secondBigWave = true;
