@@ -92,7 +92,7 @@ public class EnemyBehavior : MonoBehaviour {
 
 		Debug.Log ("Firing on target");
 
-		GameObject projectile = Instantiate(enemyBullet, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(enemyBullet, transform.position, Quaternion.identity);
 		AudioSource.PlayClipAtPoint (enemyGunSound, transform.position);
 
 	}

@@ -55,7 +55,7 @@ public class testshotdown : MonoBehaviour {
 
 	void EnemyWeaponFire(){
 		
-		GameObject projectile = Instantiate(enemyBullet, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(enemyBullet, transform.position, Quaternion.identity);
 
     }
 
